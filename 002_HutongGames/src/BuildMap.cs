@@ -220,13 +220,11 @@ public class BuildMap : MonoBehaviour {
         using (FileStream fs = new FileStream(filePath, FileMode.Create)) {
             using (StreamWriter write = new StreamWriter(fs)) {
                 write.Write(map);
-                // The load runs before the writer is disposed, so the text may not yet be flushed
-                // and Resources may not see a newly created file until the asset database
-                // refreshes; the result can be null or stale.
-                TextAsset text = Resources.Load(name.ToString()) as TextAsset;
-                return text;
             }
         }
+        // Loaded once the file is closed, so the whole text is there.
+        TextAsset text = Resources.Load(name.ToString()) as TextAsset;
+        return text;
     }
 
     /// <summary>

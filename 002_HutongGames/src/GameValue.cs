@@ -31,7 +31,7 @@ public class GameValue : TSingleton<GameValue>
 			player.death_times = PlayerPrefs.GetInt(GameConfig.NamePrefabs.Times.ToString());
 			player.max_level = PlayerPrefs.GetInt(GameConfig.NamePrefabs.Level.ToString());
 			player.rated = PlayerPrefs.GetInt(GameConfig.NamePrefabs.Rated.ToString());
-			player.isUnlimit = PlayerPrefs.GetInt(GameConfig.NamePrefabs.UnlimitCheckpoint.ToString());
+			player.isUnlimit = PlayerPrefs.GetInt(GameConfig.NamePrefabs.UnlimitedCheckpoint.ToString());
 			player.isRemoveAds = PlayerPrefs.GetInt(GameConfig.NamePrefabs.RemoveAds.ToString());
 			isLoadPref = true;
 		}
@@ -58,7 +58,7 @@ public class GameValue : TSingleton<GameValue>
 			case GameConfig.NamePrefabs.Rated:
 			player.rated = PlayerPrefs.GetInt(type.ToString());
 			break;
-			case GameConfig.NamePrefabs.UnlimitCheckpoint:
+			case GameConfig.NamePrefabs.UnlimitedCheckpoint:
 			player.isUnlimit = PlayerPrefs.GetInt(type.ToString());
 			break;
 			case GameConfig.NamePrefabs.RemoveAds:
@@ -128,7 +128,7 @@ public class GameValue : TSingleton<GameValue>
 			if (cloud.isUnlimit  >= 1)
 			{
 				player.isUnlimit = 1;
-				PlayerPrefs.SetInt(GameConfig.NamePrefabs.UnlimitCheckpoint.ToString(), cloud.isUnlimit);
+				PlayerPrefs.SetInt(GameConfig.NamePrefabs.UnlimitedCheckpoint.ToString(), cloud.isUnlimit);
 			}
 			if (cloud.rated  >= 1)
 			{

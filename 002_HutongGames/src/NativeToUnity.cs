@@ -364,8 +364,8 @@ public class NativeToUnity : TSingleton<NativeToUnity>
 		switch (data.status)
 		{
 		case 200:
-			PlayerPrefs.SetInt(GameConfig.NamePrefabs.UnlimitCheckpoint.ToString(), 1);
-			GameValue.Instance.UpdatePlayer(GameConfig.NamePrefabs.UnlimitCheckpoint);
+			PlayerPrefs.SetInt(GameConfig.NamePrefabs.UnlimitedCheckpoint.ToString(), 1);
+			GameValue.Instance.UpdatePlayer(GameConfig.NamePrefabs.UnlimitedCheckpoint);
 			break;
 		}
 	}

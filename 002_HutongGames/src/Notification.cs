@@ -1,6 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum TypeNotification
+{
+	Internet, Checkpoint, ShareFB, Level, Fail, Success, Ads
+}
+
 public class Notification : Popup {
 
 	public TypeNotification type;

@@ -2,6 +2,14 @@ using UnityEngine;
 using Assets.Plugins.ContactNative;
 
 /// <summary>
+/// The reply a test build fakes for a native call.
+/// </summary>
+public enum NATIVE_RESPONSE_TYPE
+{
+	SUCCESS, FAILED, NO_INTERNET
+}
+
+/// <summary>
 /// Static bridge to native services. When isBuildTest is true, no native call is made. Calls that
 /// expect a reply get an immediate canned answer through NativeToUnity, and fire-and-forget calls
 /// just return.

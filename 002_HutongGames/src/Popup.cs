@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
                                                                                                                                
 /// <summary>
 /// Base for sliding popups. Show slides from initPosition to showPosition, and Exit slides to

@@ -55,7 +55,7 @@ public class PopupManager : TSingleton<PopupManager> {
 		}
 	}
 
-	public void ShowPopupNotification(TypeNotification type, int value)
+	public void ShowPopupNotification(TypeNotification type, int value = 0)
 	{
 		TSingleton<SoundManager>.Instance.PlaySFX_UI(SoundType.UI_BonusVideo);
 		notification.Config(type, value);

@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public enum SkinType
+{
+    Tree, Rock
+}
+
 [System.Serializable]
 public class SpriteBySkin
 {

@@ -1,5 +1,22 @@
 using UnityEngine;
 
+public enum SoundType
+{
+	BGM_Map, BGM_Story, UI_Click, UI_PopupShow, UI_PopupHide, UI_BonusVideo
+}
+
+public enum TypeAudio
+{
+	BGM, Effect, UI
+}
+
+[System.Serializable]
+public class Sound
+{
+	public SoundType type;
+	public AudioClip clip;
+}
+
 /// <summary>
 /// Owns three sources: Background for music, Effect for gameplay sounds and SUI for interface
 /// sounds.

@@ -5,6 +5,14 @@ using UnityEngine.SceneManagement;
 using Prime31.TransitionKit;
 
 /// <summary>
+/// Game screens and popups; Home comes first, so a new session starts on the home screen.
+/// </summary>
+public enum GameState
+{
+    Home, Map, Main, PlayGame, Story, Option, SkipLevel, ShareFB, Win, Lose, Rate, Notification, BuyStore
+}
+
+/// <summary>
 /// Singleton that runs the shrinking-logo mask, scene loads and the side effects of game-state
 /// changes.
 /// </summary>

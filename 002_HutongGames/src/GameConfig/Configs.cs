@@ -12,6 +12,7 @@ namespace GameConfig
         /// data.
         /// </summary>
         PushServerTime, // Thời gian đẩy dữ liệu
+        Coin, Heart, Times, Rated, IDVersion, isStory, IsFirstGame, OffMusic, OffSound, FB_Logged, IDFriendsInvited, Comic,
     }
     //Analytic
     public class Analytic

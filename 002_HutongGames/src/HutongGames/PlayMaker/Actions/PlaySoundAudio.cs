@@ -6,8 +6,8 @@ namespace HutongGames.PlayMaker.Actions
 {
 
     /// <summary>
-    /// Plays sound through the shared SoundManager on the channel chosen by typeAudio. Backgound
-    /// passes true as the second argument.
+    /// Plays sound through the shared SoundManager on the channel chosen by typeAudio. BGM, the music
+    /// channel, passes true as the second argument.
     /// </summary>
     public class PlaySoundAudio : FsmStateAction
     {
@@ -22,13 +22,13 @@ namespace HutongGames.PlayMaker.Actions
 
             switch (typeAudio)
             {
-                case TypeAudio.Backgound:
+                case TypeAudio.BGM:
                     TSingleton<SoundManager>.Instance.PlaySFX_BGM(sound, true);
                     break;
                 case TypeAudio.Effect:
                      TSingleton<SoundManager>.Instance.PlaySFX_EF(sound);
                         break;
-                // Any value other than Backgound or Effect, including UI, plays on the UI channel.
+                // Any value other than BGM or Effect, including UI, plays on the UI channel.
                 case TypeAudio.UI:
                 default:
                     TSingleton<SoundManager>.Instance.PlaySFX_UI(sound);
