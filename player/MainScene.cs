@@ -99,7 +99,9 @@ public static class MainScene
 
 		Reskin reskin = Game.SceneLocal(Game.Add<Reskin>("Reskin"));
 		reskin.skinLand = new[] { land };
-		reskin.ground = builder.groundParent;
+		reskin.ground = Game.Obj("Land");
+		Game.Renderer("Land0", reskin.ground.transform, new Vector3(-6, -5, 0), land);
+		Game.Renderer("Land1", reskin.ground.transform, new Vector3(6, -5, 0), land);
 		reskin.bossRoom = boss.gameObject;
 		reskin.skins = new[] { Skin("Forest", 0, false), Skin("Desert", 10, true) };
 
