@@ -58,8 +58,13 @@ public abstract class World : IDisposable
 		}
 	}
 
-	/// <summary>Runs the commands and returns what was printed meanwhile, the native side's lines too.</summary>
 	protected string Printed(params string[] commands)
+	{
+		return Printed(() => Run(commands));
+	}
+
+	/// <summary>Runs the work and returns what was printed meanwhile, the native side's lines too.</summary>
+	protected string Printed(Action work)
 	{
 		string file = Path.Combine(save, "printed.txt");
 		fflush(IntPtr.Zero);
@@ -67,7 +72,7 @@ public abstract class World : IDisposable
 		using (FileStream output = File.Create(file))
 		{
 			dup2((int)output.SafeFileHandle.DangerousGetHandle(), 1);
-			Run(commands);
+			work();
 			fflush(IntPtr.Zero);
 			dup2(saved, 1);
 		}
