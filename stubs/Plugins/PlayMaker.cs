@@ -206,7 +206,6 @@ namespace HutongGames.PlayMaker
 	public class FsmBool : NamedVariable
 	{
 		public bool Value;
-		public static implicit operator FsmBool(bool value) { return new FsmBool { Value = value }; }
 	}
 
 	public class FsmString : NamedVariable
@@ -275,7 +274,7 @@ namespace HutongGames.PlayMaker
 
 	public enum ActionCategory { Convert, GameObject, Input, Physics2D }
 	public enum UIHint { Variable, FsmName }
-	public enum MouseButton { Left, Right, Middle }
+	public enum MouseButton { Left }
 
 	public class ActionCategoryAttribute : Attribute
 	{

@@ -398,7 +398,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Send(GameObject go, string name, object arg, bool hasArg)
+		internal static void Send(GameObject go, string name, object arg, bool hasArg, bool requireReceiver = true)
 		{
 			bool received = false;
 			foreach (Component c in go.components.ToArray())
@@ -409,7 +409,7 @@ namespace UnityEngine
 					Call(c, name, arg, hasArg);
 				}
 			}
-			if (!received)
+			if (!received && requireReceiver)
 			{
 				Debug.LogError("SendMessage " + name + " has no receiver on " + go.name);
 			}
@@ -520,8 +520,8 @@ namespace UnityEngine
 					}
 					else if (contacts.Add(key))
 					{
-						Send(a.gameObject, "OnTriggerEnter2D", b, true);
-						Send(b.gameObject, "OnTriggerEnter2D", a, true);
+						Send(a.gameObject, "OnTriggerEnter2D", b, true, false);
+						Send(b.gameObject, "OnTriggerEnter2D", a, true, false);
 					}
 				}
 			}

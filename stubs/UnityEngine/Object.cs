@@ -102,11 +102,6 @@ namespace UnityEngine
 		{
 			return FindObjectOfType(typeof(T)) as T;
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -117,10 +112,6 @@ namespace UnityEngine
 		internal bool asset;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name, params Type[] components)
 		{
@@ -138,7 +129,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A prefab or other asset: never started, found or destroyed by a scene load.</summary>
-		public bool isAsset
+		internal bool isAsset
 		{
 			get { return transform.root.gameObject.asset; }
 		}
@@ -223,12 +214,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> list = new List<T>();
@@ -310,19 +295,9 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			return m_GameObject.GetComponentInChildren<T>();
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value);
 		}
 	}
 
