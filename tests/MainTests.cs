@@ -194,6 +194,13 @@ public class MainTests : World
 				Assert.InRange(rows[0], -10f, -3f);
 			}
 		}
+		BGMiddle_2 middle = Find<BGMiddle_2>("MiddleBackground");
+		for (int frame = 1; frame <= 300; frame++)
+		{
+			Run("move Player " + frame * 0.1f + " 0", "wait 0.03");
+			Assert.All(middle.listMiddle, hill => Assert.InRange(hill.transform.localPosition.x, -18.1f, 16f));
+		}
+		Assert.Contains(middle.listMiddle, hill => hill.transform.localPosition.x > 0f);
 	}
 
 	[Fact]
