@@ -29,6 +29,9 @@ public abstract class World : IDisposable
 	static extern int dup2(int fd, int fd2);
 
 	[DllImport("libc")]
+	static extern int close(int fd);
+
+	[DllImport("libc")]
 	static extern int fflush(IntPtr stream);
 
 	protected World()
@@ -72,9 +75,16 @@ public abstract class World : IDisposable
 		using (FileStream output = File.Create(file))
 		{
 			dup2((int)output.SafeFileHandle.DangerousGetHandle(), 1);
-			work();
-			fflush(IntPtr.Zero);
-			dup2(saved, 1);
+			try
+			{
+				work();
+			}
+			finally
+			{
+				fflush(IntPtr.Zero);
+				dup2(saved, 1);
+				close(saved);
+			}
 		}
 		return File.ReadAllText(file);
 	}
