@@ -67,6 +67,8 @@ public static class MainScene
 		play.Transitions["GUI_RePlay"] = "Play";
 		gui.AddComponent<PlayMakerFSM>().Fsm.States.Add(play);
 		Text progressText = Game.Label("ProgressUI", gui.transform, "0");
+		UnlockNumberLevel unlocked = Game.Add<UnlockNumberLevel>("UnlockNumberLevel", gui.transform);
+		unlocked.myTxt = unlocked.GetComponent<Text>();
 		HealthBoss health = Game.Add<HealthBoss>("HealthBoss", gui.transform, false);
 		health.health = Game.Add<Image>("Health", health.transform);
 		BossController boss = Game.Add<BossController>("BossRoom");
@@ -107,7 +109,7 @@ public static class MainScene
 
 		GuideTap guideTap = Guide<GuideTap>("GuideTap", 6f);
 		guideTap.pointUI = Game.Obj("Point", guideTap.transform, new Vector3(0, 2, 0)).transform;
-		guideTap.hand = Game.Obj("Hand", guideTap.transform, false);
+		guideTap.hand = Game.Obj("TapHand", guideTap.transform, false);
 		GuideStop guideStop = Guide<GuideStop>("GuideStop", 12f);
 		guideStop.type = 1;
 		guideStop.pointUI = Game.Obj("Point", guideStop.transform, new Vector3(0, 2, 0)).transform;

@@ -44,8 +44,6 @@ public static class MapScene
 		{
 			levels.levels[i] = Game.Obj("Level" + (i + 1), levels.transform, new Vector3(-300 + 300 * i, 0, 0)).AddComponent<Button>();
 		}
-		UnlockNumberLevel unlocked = Game.Add<UnlockNumberLevel>("UnlockNumberLevel", home.rightMap.transform);
-		unlocked.myTxt = unlocked.GetComponent<Text>();
 
 		Story story = Game.Add<Story>("Story", canvas, false);
 		story.pages = new[] { Game.Page("Page1", story.transform, 2), Game.Page("Page2", story.transform, 1) };
@@ -55,7 +53,8 @@ public static class MapScene
 		Comic comic = Game.SceneLocal(Game.Add<Comic>("Comic", canvas));
 		comic.isWait = true;
 		comic.panel = Game.Obj("Panel", comic.transform, false);
-		comic.pages = new[] { new ComicTypeBoss { level = 1, page = Game.Page("Level1", comic.panel.transform, 2) } };
+		comic.pages = new[] { new ComicTypeBoss { level = 1, page = Game.Page("Level1", comic.panel.transform, 2) },
+			new ComicTypeBoss { level = 3, page = Game.Page("Level3", comic.panel.transform, 2) } };
 		comic.btnSkip = Game.Tweened("BtnSkip", comic.panel.transform, new Vector3(800, -700, 0), new Vector3(800, -450, 0), new Vector3(800, -700, 0), 0.3f);
 
 		Option option = Game.Popup<Option>("Option", canvas, GameState.Option);

@@ -53,12 +53,16 @@ public class ActionTests : World
 	}
 
 	[Fact]
-	public void FloatToTimeString()
+	public void FloatToTimeStringOnceOrEveryFrame()
 	{
 		FsmString text = new FsmString();
 		FsmFloat seconds = 125.7f;
-		Fsm<FloatToTimeString>(a => { a.floatVariable = seconds; a.timeString = text; a.everyFrame = true; });
+		Fsm<FloatToTimeString>(a => { a.floatVariable = seconds; a.timeString = text; });
 		Assert.Equal("02:05", text.Value);
+		seconds.Value = 7f;
+		Run("wait 0.03");
+		Assert.Equal("02:05", text.Value);
+		Fsm<FloatToTimeString>(a => { a.floatVariable = seconds; a.timeString = text; a.everyFrame = true; });
 		seconds.Value = 6000f;
 		Run("wait 0.03");
 		Assert.Equal("100:00", text.Value);

@@ -145,8 +145,16 @@ public class MainTests : World
 		Image health = Find<HealthBoss>("HealthBoss").health;
 		Run("send BossRoom BeAttacked");
 		Assert.Equal(0.8f, health.fillAmount, 4);
-		Run("send BossRoom InitHealth 4", "send BossRoom BeAttacked", "send BossRoom BeAttacked", "send BossRoom BeAttacked");
-		Assert.Equal(0.25f, health.fillAmount);
+		Run("send BossRoom BeAttacked", "send BossRoom BeAttacked", "send BossRoom BeAttacked");
+		Assert.Equal(0.2f, health.fillAmount, 4);
+		Run("send BossRoom BeAttacked");
+		Assert.Equal(1f, health.fillAmount);
+		Run("send BossRoom InitHealth 7");
+		for (int hit = 1; hit < 7; hit++)
+		{
+			Run("send BossRoom BeAttacked");
+		}
+		Assert.Equal(1f / 7, health.fillAmount, 4);
 		Run("send BossRoom BeAttacked");
 		Assert.Equal(1f, health.fillAmount);
 	}
@@ -233,6 +241,8 @@ public class MainTests : World
 		Assert.False(Active("HandIcon"));
 		Run("wait 2.1");
 		Assert.Equal(new Vector3(2, 2, 0), GameObject.Find("HandIcon").transform.position);
+		Run("send Hand Reset");
+		Assert.False(Active("HandIcon"));
 	}
 
 	[Fact]
@@ -297,6 +307,7 @@ public class MainTests : World
 	public void AdsFollowTheStateAndTheTimer()
 	{
 		GameValue.Instance.server.time_Ads = 2f;
+		PlayerPrefs.SetInt("isStory", 1);
 		string printed = Printed("send HomeEvent EventBtn_Start", "wait 2");
 		Assert.DoesNotContain("showSmallBannerAds", printed);
 		printed = Printed("send LevelsMap EventBtn_Level 1", "wait 3.5");

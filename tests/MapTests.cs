@@ -58,6 +58,7 @@ public class MapTests : World
 	[Fact]
 	public void ChoosingAnUnlockedLevelPlaysIt()
 	{
+		PlayerPrefs.SetInt("isStory", 1);
 		Run("send HomeEvent EventBtn_Start", "wait 2", "send LevelsMap EventBtn_Level 2", "wait 2");
 		Assert.Equal("Map", SceneManager.GetActiveScene().name);
 		PlayerPrefs.SetInt("Level", 2);
@@ -73,10 +74,12 @@ public class MapTests : World
 	}
 
 	[Fact]
-	public void StoryPlaysItsPagesThenSkipsToTheLevel()
+	public void StoryPlaysBeforeTheFirstLevelThenSkipsToIt()
 	{
-		Run("send HomeEvent ShowStory", "wait 1");
+		Run("send HomeEvent EventBtn_Start", "wait 2", "send LevelsMap EventBtn_Level 1", "wait 1");
 		Story story = HomeEvent.Instance.storyfilm;
+		Assert.Equal(GameState.Story, State);
+		Assert.False(Active("MapScreen"));
 		Assert.True(story.pages[0].gameObject.activeSelf);
 		Assert.Equal(story.btnSkip.initPosition, story.btnSkip.transform.localPosition);
 		Run("wait 4");
@@ -85,6 +88,8 @@ public class MapTests : World
 		Run("send Story Skip", "wait 3");
 		Assert.Equal(1, Pref(P.isStory));
 		Assert.Equal("Main", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, Pref(P.LevelSelected));
+		Assert.Equal(1, Transitions.Instance.level);
 
 		Game.Start(save);
 		Run("send HomeEvent ShowStory", "wait 0.5");
@@ -94,21 +99,20 @@ public class MapTests : World
 	}
 
 	[Fact]
-	public void ComicOfThePassedLevelPlaysBackOnTheMap()
+	public void ComicOfThePassedBossLevelPlaysBackOnTheMap()
 	{
-		PlayerPrefs.SetInt("LevelPass", 1);
-		Transitions.Instance.ChangeGameState(GameState.Map);
-		SceneManager.LoadScene("Map");
-		Run("wait 0.5");
+		PlayerPrefs.SetInt("LevelSelected", 3);
+		SceneManager.LoadScene("Main");
+		Run("wait 1.5", "send DataManager UnlockNextLevel", "send DataManager ContinueLevel", "wait 2");
 		Comic comic = Comic.Instance;
 		Assert.True(comic.panel.activeSelf);
-		Assert.True(comic.pages[0].page.gameObject.activeSelf);
+		Assert.Equal(new[] { 3 }, comic.pages.Where(p => p.page.gameObject.activeSelf).Select(p => p.level));
 		Assert.Equal(0, Pref(P.LevelPass));
 		Assert.Equal(comic.btnSkip.hidePosition, comic.btnSkip.transform.localPosition);
 		Run("wait 2");
 		Assert.Equal(comic.btnSkip.showPosition, comic.btnSkip.transform.localPosition);
 		Run("send Comic Skip");
-		Assert.Equal(1, PlayerPrefs.GetInt("Comic1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Comic3"));
 		Assert.False(comic.panel.activeSelf);
 	}
 
@@ -151,19 +155,23 @@ public class MapTests : World
 	}
 
 	[Fact]
-	public void CheckpointStoreVideoAndUnlimitedPackage()
+	public void CheckpointStoreAfterAReturnToTheMap()
 	{
-		Run("send HomeEvent EventBtn_Start", "wait 2", "send HomeEvent EventBtn_CheckPoint", "wait 1");
+		PlayerPrefs.SetInt("LevelSelected", 3);
+		SceneManager.LoadScene("Main");
+		Run("wait 1.5", "send DataManager ContinueLevel", "wait 3", "send HomeEvent EventBtn_CheckPoint", "wait 1");
 		Notification notice = PopupManager.Instance.notification;
 		Assert.Equal(GameState.BuyStore, State);
+		Assert.True(BuyStore.Instance.panel.activeInHierarchy);
 		Assert.Equal("1.99$", BuyStore.Instance.price_Unlimit.text);
 		Run("send BuyStore EventBtn_Video", "wait 1");
 		Assert.Equal(13, Pref(P.Heart));
 		Assert.Equal("Get 3 checkpoint", notice.numberCheckpoint.text);
 		Run("send Notification EventBtn_Exit", "wait 1");
+		Assert.False(BuyStore.Instance.panel.activeSelf);
 		Assert.Equal(GameState.Map, State);
 
-		Run("send BuyStore EventBtn_Unlimit", "wait 1");
+		Run("send HomeEvent EventBtn_CheckPoint", "wait 1", "send BuyStore EventBtn_Unlimit", "wait 1");
 		Assert.True(notice.fail.activeSelf);
 		Assert.Equal(0, Pref(P.UnlimitedCheckpoint));
 		SetPaid(1);
@@ -241,15 +249,17 @@ public class MapTests : World
 		Assert.True(LevelsMap.Instance.levels[1].interactable);
 		Assert.Contains("syncGameAttributes {\"coin\":50,\"checkpoint\":10,", printed);
 
+
+		printed = Printed(() => { Game.Start(save); Run("send HomeEvent EventBtn_Start", "wait 2"); });
+		Assert.True(GameValue.Instance.isLoginFB);
+		Assert.DoesNotContain("Exception", printed);
 		GameObject[] avatars = AvatarManager.Instance.avatars.ToArray();
 		Vector3 level1 = LevelsMap.Instance.levels[0].transform.position, level2 = LevelsMap.Instance.levels[1].transform.position;
 		Assert.Equal(3, avatars.Length);
 		Assert.Equal(level1 + new Vector3(60, 0, 0), avatars[0].transform.position);
 		Assert.Equal(level1 + new Vector3(120, 0, 0), avatars[1].transform.position);
 		Assert.Equal(level2 + new Vector3(60, 0, 0), avatars[2].transform.position);
-
-		Game.Start(save);
-		Assert.True(GameValue.Instance.isLoginFB);
+		Assert.All(avatars, a => Assert.True(a.GetComponent<FriendAvatar>().picture.enabled));
 		Run("send FacebookManager LoginFB", "wait 0.1");
 		Assert.False(GameValue.Instance.isLoginFB);
 		Assert.Equal(0, Pref(P.FB_Logged));
@@ -306,12 +316,13 @@ public class MapTests : World
 		Transitions.Instance.AddPrefab(P.Coin, 5);
 		Transitions.Instance.AddPrefab(P.Times, 2);
 		Transitions.Instance.AddPrefab(P.Heart, -20);
-		GameValue.Instance.levelCurrentPass = 3;
 		Run("send HomeEvent EventBtn_Start", "wait 2");
 		Assert.Equal("5", Find<Text>("Coins").text);
 		Assert.Equal("2", Find<Text>("Deaths").text);
 		Assert.Equal("0", Find<Text>("Checkpoints").text);
-		Assert.Equal("Completed level 3", Find<Text>("UnlockNumberLevel").text);
+		PlayerPrefs.SetInt("isStory", 1);
+		Run("send LevelsMap EventBtn_Level 1", "wait 3", "send DataManager UnlockNextLevel", "wait 0.1");
+		Assert.Equal("Completed level 1", Find<Text>("UnlockNumberLevel").text);
 
 		Game.Start(save);
 		Assert.Equal("Hint: Tap to jump", Find<Text>("Hint").text);

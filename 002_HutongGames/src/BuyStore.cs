@@ -15,7 +15,10 @@ public class BuyStore : Popup {
 
 	void Awake()
 	{
-		Instance = this;
+		// Keeps the first, live store, as TSingleton does: a reloaded Map wakes a duplicate that is destroyed.
+		if (Instance == null) {
+			Instance = this;
+		}
 	}
 
 	public override void ConfigShow()
@@ -56,6 +59,7 @@ public class BuyStore : Popup {
 			TSingleton<Transitions>.Instance.BonusCheckpoint(number);
 		}
 		TSingleton<Transitions>.Instance.PushDataToServer();
+		Exit();
 		TSingleton<PopupManager>.Instance.ShowPopupNotification(TypeNotification.Checkpoint, number);
 	}
 }

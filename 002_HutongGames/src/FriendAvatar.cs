@@ -14,21 +14,22 @@ public class FriendAvatar : MonoBehaviour {
 	public FriendData FriendData
 	{
 		get { return friendData; }
-		set
-		{
-			friendData = value;
-			Button[] levels = TSingleton<LevelsMap>.Instance.levels;
-			Transform level = levels[Mathf.Clamp(value.level - 1, 0, levels.Length - 1)].transform;
-			transform.position = level.position + spacing * (value.id + 1);
-		}
+		set { friendData = value; }
 	}
 
 	void Update()
 	{
-		// The picture arrives later, from FacebookManager's download.
-		if (friendData != null && friendData.picture != null && picture.sprite != friendData.picture) {
-			picture.sprite = friendData.picture;
-			picture.enabled = true;
+		// The avatars outlive the map, so each frame they follow their level's button while the
+		// level map is there, and show the picture (downloaded later by FacebookManager) only then.
+		LevelsMap map = TSingleton<LevelsMap>.Instance;
+		bool onMap = friendData != null && map != null && map.gameObject.activeInHierarchy;
+		picture.enabled = onMap && friendData.picture != null;
+		if (!onMap) {
+			return;
 		}
+		Button[] levels = map.levels;
+		Transform level = levels[Mathf.Clamp(friendData.level - 1, 0, levels.Length - 1)].transform;
+		transform.position = level.position + spacing * (friendData.id + 1);
+		picture.sprite = friendData.picture;
 	}
 }

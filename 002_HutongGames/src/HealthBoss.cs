@@ -30,7 +30,8 @@ public class HealthBoss : MonoBehaviour {
     public bool SetHealth()
     {
         health.fillAmount -= valueDamage;
-        // True once the bar is empty; fillAmount is clamped so it never goes negative.
-        return health.fillAmount <= 0;
+        // True once less than half a step is left, so the n-th hit after InitHealth(n) empties the
+        // bar even when float rounding leaves a sliver above 0.
+        return health.fillAmount < valueDamage / 2;
     }
 }

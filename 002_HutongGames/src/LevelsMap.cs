@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The map's level buttons in level order: levels up to max_level are unlocked, and choosing one
-/// plays it.
+/// plays it, after the story film the first time.
 /// </summary>
 public class LevelsMap : TSingleton<LevelsMap> {
 
@@ -38,6 +38,11 @@ public class LevelsMap : TSingleton<LevelsMap> {
 		}
 		TSingleton<SoundManager>.Instance.PlaySFX_UI(SoundType.UI_Click);
 		PlayerPrefs.SetInt(GameConfig.NamePrefabs.LevelSelected.ToString(), id);
+		// The story plays before a level until it has been watched; its Skip loads the level.
+		if (PlayerPrefs.GetInt(GameConfig.NamePrefabs.isStory.ToString()) < 1) {
+			TSingleton<HomeEvent>.Instance.ShowStory();
+			return;
+		}
 		TSingleton<Transitions>.Instance.LoadScene("Main");
 	}
 }

@@ -42,6 +42,11 @@ namespace HutongGames.PlayMaker.Actions
             }
 
             DoConvertString();
+
+            if (!everyFrame)
+            {
+                Finish();
+            }
         }
 
         public override void OnUpdate()
