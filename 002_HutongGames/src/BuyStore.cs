@@ -15,7 +15,8 @@ public class BuyStore : Popup {
 
 	void Awake()
 	{
-		// Keeps the first, live store, as TSingleton does: a reloaded Map wakes a duplicate that is destroyed.
+		// Keeps the first, live store, as TSingleton does: a reloaded Map wakes a duplicate that
+		// is destroyed.
 		if (Instance == null) {
 			Instance = this;
 		}
