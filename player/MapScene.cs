@@ -51,7 +51,6 @@ public static class MapScene
 		home.storyfilm = story;
 
 		Comic comic = Game.SceneLocal(Game.Add<Comic>("Comic", canvas));
-		comic.isWait = true;
 		comic.panel = Game.Obj("Panel", comic.transform, false);
 		comic.pages = new[] { new ComicTypeBoss { level = 1, page = Game.Page("Level1", comic.panel.transform, 2) },
 			new ComicTypeBoss { level = 3, page = Game.Page("Level3", comic.panel.transform, 2) } };

@@ -39,6 +39,7 @@ public class EditorTests : World
 		Assert.False(File.Exists(Path.Combine(resources, "boss.json")));
 
 		map.NewLevel();
+		map.LoadLevel(2);
 		Assert.Empty(map.GetNameObjectSaved());
 		map.LoadLevel(3);
 		Assert.Equal(new[] { "Block", "Spike", "Stone" }, map.GetNameObjectSaved().Select(n => n.Split('|')[0]));

@@ -200,6 +200,8 @@ public class MainTests : World
 				Assert.All(rows.Skip(1).Zip(rows, (a, b) => a - b), step => Assert.Equal(3f, step, 2));
 				Assert.InRange(columns[0], -15f, -3f);
 				Assert.InRange(rows[0], -10f, -3f);
+				Assert.Equal(background.lstObj.Min(t => t.transform.localPosition.x), background.topLeft.localPosition.x, 2);
+				Assert.Equal(background.lstObj.Min(t => t.transform.localPosition.y), background.botRight.localPosition.y, 2);
 			}
 		}
 		BGMiddle_2 middle = Find<BGMiddle_2>("MiddleBackground");
@@ -282,7 +284,8 @@ public class MainTests : World
 		Assert.Equal(1f, glow.array[0].color.a);
 		glow.isPause = false;
 		Run("wait 0.5");
-		Assert.True(glow.array[0].color.a < 1f);
+		Assert.True(glow.array[0].color.a > 0f && glow.array[0].color.a < 1f);
+		Assert.Equal(glow.array[0].color.a, glow.array[1].color.a);
 
 		Run("wait 1.5");
 		Assert.True(Find<EnemyIntro>("EnemyIntro").listEnemy.Count < 2);

@@ -29,7 +29,9 @@ public class MapTests : World
 		Directory.CreateDirectory(data);
 		File.WriteAllText(Path.Combine(data, "level.json"), "{\"Level\":[]}");
 		File.WriteAllText(Path.Combine(data, "server.json"), "{\"status\":200,\"config\":{\"MAX_COIN\":7,\"frequence_ShowRate\":1},\"levels\":["
-			+ "{\"level\":1,\"version\":3,\"url\":\"file://" + data + "/level.json\"},{\"level\":2,\"version\":3,\"url\":\"file://" + data + "/none.json\"}]}");
+			+ "{\"level\":1,\"version\":3,\"url\":\"file://" + data + "/level.json\"},{\"level\":2,\"version\":3,\"url\":\"file://" + data + "/none.json\"},"
+			+ "{\"level\":3,\"version\":3,\"url\":\"file://" + data + "/level.json\"}]}");
+		Directory.CreateDirectory(Path.Combine(save, "UploadLevels", "level_02.json"));
 		NativeData(data);
 		Game.Start(save);
 		Assert.Equal(7, GameValue.Instance.server.MAX_COIN);
@@ -38,6 +40,7 @@ public class MapTests : World
 		Assert.Equal("{\"Level\":[]}", File.ReadAllText(Path.Combine(save, "UploadLevels", "level_00.json")));
 		Assert.Equal(3, PlayerPrefs.GetInt("LevelVersion1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelVersion2"));
+		Assert.Equal(0, PlayerPrefs.GetInt("LevelVersion3"));
 		Assert.False(Active("DownloadText"));
 	}
 
@@ -101,6 +104,7 @@ public class MapTests : World
 	[Fact]
 	public void ComicOfThePassedBossLevelPlaysBackOnTheMap()
 	{
+		Assert.DoesNotContain("Exception", Printed("wait 0.1"));
 		PlayerPrefs.SetInt("LevelSelected", 3);
 		SceneManager.LoadScene("Main");
 		Run("wait 1.5", "send DataManager UnlockNextLevel", "send DataManager ContinueLevel", "wait 2");

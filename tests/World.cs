@@ -72,15 +72,21 @@ public abstract class World : IDisposable
 		string file = Path.Combine(save, "printed.txt");
 		fflush(IntPtr.Zero);
 		int saved = dup(1);
+		TextWriter console = Console.Out;
 		using (FileStream output = File.Create(file))
 		{
 			dup2((int)output.SafeFileHandle.DangerousGetHandle(), 1);
+			// The test host keeps its own Console.Out; Debug.Log's lines go to the file through this one.
+			StreamWriter log = new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true };
+			Console.SetOut(log);
 			try
 			{
 				work();
 			}
 			finally
 			{
+				Console.SetOut(console);
+				log.Dispose();
 				fflush(IntPtr.Zero);
 				dup2(saved, 1);
 				close(saved);

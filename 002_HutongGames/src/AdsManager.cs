@@ -107,5 +107,6 @@ public class AdsManager : TSingleton<AdsManager> {
         TSingleton<GameValue>.Instance.UpdatePlayer(GameConfig.NamePrefabs.RemoveAds);
         TSingleton<Transitions>.Instance.PushDataToServer();
         isRemoveAds = true;
+        PlatformHelper.hideSmallAdsFromNative();
     }
 }

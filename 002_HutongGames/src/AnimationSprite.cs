@@ -98,17 +98,21 @@ public class AnimationSprite : MonoBehaviour {
     {
 
        
-            this.image.sprite = animations[indexAnim];
-            indexAnim++;
-         
             if (indexAnim >= animations.Length)
             {
                 indexAnim = 0;
-                // After the last frame a looping sequence restarts. A one-shot hides the image and
-                // clears isPlay.
+                // After the last frame has shown, a looping sequence restarts. A one-shot hides the
+                // image and clears isPlay.
                 this.image.enabled = isLoop;
                 isPlay = isLoop;
+                if (!isLoop)
+                {
+                    return;
+                }
             }
+
+            this.image.sprite = animations[indexAnim];
+            indexAnim++;
         
 
     }

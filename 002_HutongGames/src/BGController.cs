@@ -173,8 +173,8 @@ public class BGController : MonoBehaviour
                     lstObj[i].transform.localPosition = new Vector3(currentPos.x, topLeft.localPosition.y + sizeTile + e, currentPos.z);
                     lstObj[i].sprite = lstSprite[Random.Range(0, lstSprite.Length)];
 
-                    isChangeX = true;
-                    plusX++;
+                    isChangeY = true;
+                    plusY++;
                 }
 
                 
@@ -202,8 +202,8 @@ public class BGController : MonoBehaviour
         {
 
 
-            topLeft.localPosition = new Vector3(topLeft.localPosition.x, topLeft.localPosition.y + dirX * sizeTile * (plusY / sizeX), topLeft.localPosition.z);
-            botRight.localPosition = new Vector3(botRight.localPosition.x, botRight.localPosition.y + dirX * sizeTile * (plusY / sizeX), botRight.localPosition.z);
+            topLeft.localPosition = new Vector3(topLeft.localPosition.x, topLeft.localPosition.y - dirY * sizeTile * (plusY / sizeX), topLeft.localPosition.z);
+            botRight.localPosition = new Vector3(botRight.localPosition.x, botRight.localPosition.y - dirY * sizeTile * (plusY / sizeX), botRight.localPosition.z);
 
 
         }

@@ -320,6 +320,10 @@ public class BuildMap : MonoBehaviour {
         levelController.transform.position = new Vector3(point.x, point.y, 0);
 
         LevelDetail level = levelManager.levels[index];
+        // A boss level stores no layout, so nothing is placed.
+        if (level.isBoss) {
+            return;
+        }
         JsonInfo[] detail;
         try {
             // Any failure reading the downloaded file falls back to the bundled TextAsset.
@@ -343,6 +347,7 @@ public class BuildMap : MonoBehaviour {
             StreamReader reader = new StreamReader(UploadData.GetPathAssets(levelManager.levels[index].name + ".json"));
             if (reader != null) {
                 json = reader.ReadToEnd();
+                reader.Dispose();
                 return json;
             }
         }

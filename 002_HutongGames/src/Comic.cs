@@ -18,7 +18,7 @@ public class Comic : TSingleton<Comic> {
 
 
     public ComicTypeBoss[] pages;
-    public bool isWait = false;
+    public bool isWait = true;
     public GameObject panel;
     public ItweenPosition btnSkip;
     Page pageRun;
@@ -26,8 +26,8 @@ public class Comic : TSingleton<Comic> {
     bool isBackMapScene = false;
     void Update(){
         
-        // isWait stops the skip button from being shown again on every frame after the page
-        // completes.
+        // isWait holds until a page plays, and stops the skip button from being shown again on
+        // every frame after the page completes.
         if (isWait == true) {
             return;
         }

@@ -63,6 +63,7 @@ public class EnemyIntro : MonoBehaviour {
             target.localPosition -= new Vector3(speed * Time.deltaTime * target.localScale.x, 0, 0);
             if(Mathf.Abs(target.localPosition.x) >= limitX){
                 ReSpawn(enemyUseds[i]);
+                i--;
             }
         }
     }

@@ -99,13 +99,13 @@ public class FadeColor : MonoBehaviour {
 
     void Update()
     {
-        // Once a fade completes, Update skips DoShake as well.
+        // A shake runs its own time, past the end of the fade.
+        DoShake();
         if (isComplete == true)
         {
             return;
         }
         DoFade();
-        DoShake();
     }
     void DoFade()
     {

@@ -35,11 +35,17 @@ public class FadeColorMultiObject : MonoBehaviour
 		}
 		else
 		{
+			countTime += Time.deltaTime / time;
 			for (int i = 0; i < array.Length; i++)
 			{
 				FadeTo(array[i]);
 			}
 
+			if (countTime >= 1f)
+			{
+				countTime = 0f;
+				ChangeAValue();
+			}
 		}
 	}
 
@@ -69,19 +75,10 @@ public class FadeColorMultiObject : MonoBehaviour
 	void FadeTo(SpriteRenderer mySprite)
 	{
 		float alpha = mySprite.color.a;
-		// countTime is shared and advanced once per sprite, so with n sprites the fade finishes n
-		// times faster than time.
-		countTime += Time.deltaTime / time;
 		// Lerping from the current alpha eases out rather than moving linearly; the color is
 		// forced to white.
 		Color c = new Color(1, 1, 1, Mathf.Lerp(alpha, aValue, countTime));
 		mySprite.color = c;
-
-		if (countTime >= 1f)
-		{
-			countTime = 0f;
-			ChangeAValue();
-		}
 	}
 
 	public void OnReset()

@@ -47,6 +47,7 @@ public class GuideTap : MonoBehaviour {
         {
             Invoke("Reset", 1f);
             TSingleton<TapUI>.Instance.HideText(type);
+            hand.SetActive(false);
             Time.timeScale = 1f;
             isTap = true;
         }

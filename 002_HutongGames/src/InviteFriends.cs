@@ -296,15 +296,12 @@ public class InviteFriends : Popup
     public void EventBtn_SendInvite()
     {
         TSingleton<SoundManager>.Instance.PlaySFX_UI(SoundType.UI_Click);
-        // Restoring the full list first means that friends checked before a search are also
-        // invited.
-        SetListByList(detailList, saveFriends);
-
+        // Reading the full list means that friends checked before a search are also invited.
         string friendsID = string.Empty;
         int count = 0;
-        for (int i = 0; i < detailList.Count; i++)
+        for (int i = 0; i < saveFriends.Count; i++)
         {
-            if (detailList[i].isChecked == true)
+            if (saveFriends[i].isChecked == true)
             {
 
                 // IDs are joined as "a, b, c". With nothing checked, an empty string is sent.
@@ -312,7 +309,7 @@ public class InviteFriends : Popup
                 {
                     friendsID += ", ";
                 }
-                friendsID += detailList[i].id;
+                friendsID += saveFriends[i].id;
                 count++;
             }
         }

@@ -97,14 +97,22 @@ public class UploadData : TSingleton<UploadData> {
     private bool SaveDataInfo(string map, string name)
     {
         var fileName = GetPathAssets(name + ".json");
-        FileStream file = new FileStream(fileName, System.IO.FileMode.Create);
-        if(file != null)
+        try
         {
-            var sr = new StreamWriter(file);
-            sr.Write(map);
-            sr.Close();
-            sr.Dispose();
-            return true;
+            FileStream file = new FileStream(fileName, System.IO.FileMode.Create);
+            if(file != null)
+            {
+                var sr = new StreamWriter(file);
+                sr.Write(map);
+                sr.Close();
+                sr.Dispose();
+                return true;
+            }
+        }
+        catch (System.Exception e)
+        {
+            // A file that cannot be written counts as not saved, so the download still finishes.
+            Debug.Log(e.Message);
         }
         return false;
     }

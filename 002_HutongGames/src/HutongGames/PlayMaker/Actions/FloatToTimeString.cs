@@ -21,7 +21,7 @@ namespace HutongGames.PlayMaker.Actions
         [HutongGames.PlayMaker.Tooltip("Used with Every Frame. Adds the value over one second to make the operation frame rate independent.")]
         public bool perSecond;
 
-        private int previousTimeInt;
+        private int previousTimeInt = -1;
 
         private object[] objectArray;
 

@@ -48,8 +48,8 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     if (Input.GetTouch(0).phase == TouchPhase.Began)
                     {
-                        // For a new touch the result becomes true only if that finger is over UI.
-                        getMouseButton = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                        // For a new touch the result becomes true only if that finger is not over UI.
+                        getMouseButton = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
                     }
                 }
             }
