@@ -222,7 +222,10 @@ public class BuildMap : MonoBehaviour {
                 write.Write(map);
             }
         }
-        // Loaded once the file is closed, so the whole text is there.
+        // Loaded once the file is closed and the editor has imported it, so the whole text is there.
+#if UNITY_EDITOR
+        UnityEditor.AssetDatabase.Refresh();
+#endif
         TextAsset text = Resources.Load(name.ToString()) as TextAsset;
         return text;
     }
