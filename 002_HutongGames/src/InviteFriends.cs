@@ -296,12 +296,15 @@ public class InviteFriends : Popup
     public void EventBtn_SendInvite()
     {
         TSingleton<SoundManager>.Instance.PlaySFX_UI(SoundType.UI_Click);
-        // Reading the full list means that friends checked before a search are also invited.
+        // Restoring and showing the full list first means that friends checked before a search
+        // are also invited, and the rows, page and buttons match the list afterwards.
+        GetFriendByName(string.Empty);
+
         string friendsID = string.Empty;
         int count = 0;
-        for (int i = 0; i < saveFriends.Count; i++)
+        for (int i = 0; i < detailList.Count; i++)
         {
-            if (saveFriends[i].isChecked == true)
+            if (detailList[i].isChecked == true)
             {
 
                 // IDs are joined as "a, b, c". With nothing checked, an empty string is sent.
@@ -309,7 +312,7 @@ public class InviteFriends : Popup
                 {
                     friendsID += ", ";
                 }
-                friendsID += saveFriends[i].id;
+                friendsID += detailList[i].id;
                 count++;
             }
         }
